@@ -18,7 +18,7 @@ namespace UnityEngine {
 		public static bool quit;
 		internal static readonly List<Object> destroys = new List<Object>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static string pendingScene;
+		internal static string pendingScene;
 		internal static double clock;
 		static int frame;
 
@@ -31,21 +31,22 @@ namespace UnityEngine {
 
 		// Replaces every object by the named scene's; statics and timeScale stay.
 		public static void Load(string name) {
+			pendingScene = null;
+			if (!scenes.ContainsKey(name)) {
+				Debug.Log("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+				return;
+			}
 			foreach (GameObject o in objects.ToList()) Remove(o);
 			coroutines.Clear();
 			destroys.Clear();
-			pendingScene = null;
 			scene = name;
 			scenes[name]();
 			Console.WriteLine("scene " + name + " loaded");
 		}
 
-		internal static void LoadAtFrameEnd(string name) {
-			if (scenes.ContainsKey(name)) pendingScene = name;
-			else Debug.Log("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
-		}
-
 		public static void Frame() {
+			clock += Time.deltaTime;
+			frame++;
 			List<MonoBehaviour> behaviours = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 			foreach (MonoBehaviour b in behaviours.Where(b => !b.awoken).ToList()) {
 				b.awoken = true;
@@ -77,9 +78,6 @@ namespace UnityEngine {
 				}
 			}
 			destroys.Clear();
-
-			clock += Time.deltaTime;
-			frame++;
 			if (pendingScene != null) Load(pendingScene);
 		}
 
@@ -194,7 +192,7 @@ namespace UnityEngine.SceneManagement {
 	public static class SceneManager {
 		// Loaded at the end of the frame, as in Unity.
 		public static void LoadScene(string sceneName) {
-			Engine.LoadAtFrameEnd(sceneName);
+			Engine.pendingScene = sceneName;
 		}
 	}
 }
