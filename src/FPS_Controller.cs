@@ -104,7 +104,7 @@ public class FPS_Controller : MonoBehaviour {
 
 
 		if (CheckIfGrounded.playerGrounded) {
-			playerSpeed = defaultPlayerSpeed;
+			playerSpeed = sprinting ? defaultPlayerSpeed * 2 : defaultPlayerSpeed;
 		}
 
 		//during a forced view the camera keeps looking at the target
@@ -159,7 +159,7 @@ public class FPS_Controller : MonoBehaviour {
 		camTarget = null;
 
 
-		float rotationFixY = gameObject.transform.rotation.y - player.transform.rotation.y;
+		float rotationFixY = gameObject.transform.eulerAngles.y - player.transform.eulerAngles.y;
 		player.transform.Rotate(0, rotationFixY, 0);
 
 		// Copying the parent's rotation clears the camera's pitch, so the view returns level.

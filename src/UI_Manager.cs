@@ -89,7 +89,8 @@ public class UI_Manager : MonoBehaviour {
 
     // Restarting
     public void Restart() {
-        // Loading does not reset Time.timeScale, so restarting from the menu keeps it at 0.
+        // Loading does not reset Time.timeScale, so it is set back here, or the menu's 0 would stay.
+        Time.timeScale = 1.0f;
         SceneManager.LoadScene("MainScene");
     }
 
