@@ -37,7 +37,7 @@ public static class Host {
 	}
 
 	// Every object of the scene, inactive ones too.
-	public static GameObject Find(string name) => Engine.objects.First(o => o.name == name);
+	public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name);
 
 	static void Do(string[] w) {
 		switch (w[0]) {
