@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -12,7 +13,7 @@ using Xunit;
 /// </summary>
 public class JobTests {
 	const string Throw = "x10\nmouse0\nMouseY=-15 mouse0\nx80 mouse0 mouse1\nmouse0";
-	static readonly string EightBearTouches = string.Concat(Repeat("enter Player Bear\nx120\n", 8));
+	static readonly string EightBearTouches = string.Concat(Enumerable.Repeat("enter Player Bear\nx120\n", 8));
 
 	StringWriter output;
 
@@ -26,8 +27,6 @@ public class JobTests {
 	}
 
 	static GameObject Find(string name) => Host.Find(name);
-
-	static string[] Repeat(string s, int n) => Array.ConvertAll(new string[n], _ => s);
 
 	[Fact]
 	public void WalkMovesAlongTheFacingAndPlaysSteps() {
@@ -159,7 +158,7 @@ public class JobTests {
 
 	[Fact]
 	public void BearTouchesSwitchTheLevelPieces() {
-		Play("x10\n" + string.Concat(Repeat("enter Player Bear\nx120\n", 6)) + "enter Player Bear\nx1");
+		Play("x10\n" + string.Concat(Enumerable.Repeat("enter Player Bear\nx120\n", 6)) + "enter Player Bear\nx1");
 		Assert.False(Find("BearFindWall").activeSelf || Find("SecondLantern").activeSelf || Find("BearFindWallTwo").activeSelf);
 		Assert.True(Find("CutOff0203").activeSelf);
 		Assert.False(Find("CutOffFloor").activeSelf || Find("JumpHazardText").activeSelf);
