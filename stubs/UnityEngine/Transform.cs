@@ -55,7 +55,7 @@ namespace UnityEngine {
 			if (target) LookAt(target.position);
 		}
 
-		public bool IsChildOf(Transform parent) => this == parent || (parentTransform && parentTransform.IsChildOf(parent));
+		internal bool IsChildOf(Transform parent) => this == parent || (parentTransform && parentTransform.IsChildOf(parent));
 
 		static Vector3 Turn(N.Quaternion q, Vector3 v) {
 			N.Vector3 r = N.Vector3.Transform(new N.Vector3(v.x, v.y, v.z), q);
