@@ -65,7 +65,7 @@ public static class Scenes {
 		guide.cutOff0203 = Inactive(Make("CutOff0203", -8, 1, 30));
 		guide.cutOffFloor = Make("CutOffFloor", -8, 0, 32);
 		guide.jumpHazardText = Inactive(Make("JumpHazardText", -8, 2, 32));
-		guide.secondLantern = Make("SecondLantern", -8, 1, 14);
+		guide.secondLantern = Box(Make("SecondLantern", -8, 1.5f, 14, null, "Lantern"), 0.5f, 0.5f, 0.5f);
 		guide.baitDoll = Make("BaitDoll", 20, 0.5f, 24, null, "Inactive Bait");
 		guide.baitDoll.AddComponent<Bait>().baitRange = 10;
 		guide.rubicToBePushed = Box(Make("Rubic", -8, 0.5f, 40), 1, 1, 1);

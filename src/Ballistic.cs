@@ -169,6 +169,7 @@ public class Ballistic : MonoBehaviour {
 		if (Input.GetMouseButton(0) && Input.GetMouseButtonUp(1) && isHoldingLantern && !Movable.isMovingObject) {
 			//detaching the gun and turning off the visible targeting paths
 			gunParent.transform.parent = null;
+			bullet.transform.parent = null;
 			lineRenderer.enabled = false;
 
 			isHoldingLantern = false;
@@ -179,6 +180,8 @@ public class Ballistic : MonoBehaviour {
 			bullet.GetComponent<Rigidbody>().useGravity = true;
 			bullet.GetComponent<BoxCollider>().enabled = true;
 			bullet.GetComponent<Rigidbody>().detectCollisions = true;
+			//back on the default layer, so the lantern can be grabbed again
+			bullet.layer = 0;
 
 			bullet.transform.rotation = gunParent.transform.rotation;
 

@@ -65,9 +65,9 @@ public class Bear : MonoBehaviour {
     public void Update() {
         //while traveling, the bear moves towards its next position
         if (traveling) {
-            // 0.25 units per frame, not scaled by deltaTime, so travel speed follows the frame
+            // 12.5 units per second, scaled by deltaTime so travel speed does not follow the frame
             // rate.
-            gameObject.transform.position = Vector3.MoveTowards(transform.position, positions[currentPosIndex].transform.position, 0.25f);
+            gameObject.transform.position = Vector3.MoveTowards(transform.position, positions[currentPosIndex].transform.position, 12.5f * Time.deltaTime);
         }
 
         //upon the teddy bear being sufficiently close
@@ -92,7 +92,7 @@ public class Bear : MonoBehaviour {
     //trigger function to start the vanishing coroutine
     public void OnTriggerEnter(Collider other) {
         // inProgress blocks repeat triggers during the 2 s wait.
-        if (other.CompareTag("Player") && !inProgress) {
+        if (other.CompareTag("Player") && !inProgress && currentPosIndex < positions.Length - 1) {
             // StartCoroutine runs Vanishing up to its first yield at once, so currentPosIndex is
             // already incremented below: index 2 means the bear was touched at position 1.
             StartCoroutine(Vanishing());

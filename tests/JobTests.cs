@@ -83,6 +83,11 @@ public class JobTests {
 		Assert.Equal("Gun", lantern.transform.parent.parent.name);
 		Assert.Null(lantern.GetComponent<Rigidbody>());
 		Assert.Equal(2, lantern.layer);
+
+		// Grabbing the second lantern after a throw leaves the thrown one where it landed.
+		Play(Throw + "\nx150\nMouseX=-14.87 MouseY=15\nx120 Vertical=1\nmouse0\nx1");
+		Assert.Equal("GunParent", Find("SecondLantern").transform.parent.name);
+		Assert.Equal(0.25f, Find("Lantern").transform.position.y, 3);
 	}
 
 	[Fact]
@@ -132,6 +137,10 @@ public class JobTests {
 		Play("x150", null);
 		Assert.Equal(0.25f, lantern.transform.position.y, 3);
 		Assert.Equal(Find("Target").transform.position.z, lantern.transform.position.z, 0.3f);
+
+		// Walking up to it, the thrown lantern can be grabbed again.
+		Play("x50 Vertical=1\nmouse0\nx1", null);
+		Assert.True(Ballistic.isHoldingLantern);
 	}
 
 	[Fact]
