@@ -51,7 +51,7 @@ public class Ballistic : MonoBehaviour {
 
 		// The preview steps by the physics time step, so each line point stands for one
 		// FixedUpdate of flight.
-		h = Time.fixedDeltaTime * 1;
+		h = Time.fixedDeltaTime;
 		lineRenderer = GetComponent<LineRenderer>();
 	}
 
@@ -314,7 +314,6 @@ public class Ballistic : MonoBehaviour {
 
 		//the simulated time, capped at 30 seconds
 		float time = 0;
-		time = 0.0f;
 		// The 30 s cap ends the loop when the arc never drops below the target; if h is 0.02 that
 		// is at most 1500 steps, and as many line points.
 		while (time < 30.0f) {

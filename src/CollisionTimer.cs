@@ -25,7 +25,7 @@ public class CollisionTimer : MonoBehaviour {
 
 		yield return new WaitForSeconds(7);
 
-		gameObject.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+		gameObject.GetComponent<Rigidbody>().velocity = Vector3.zero;
 
 		gameObject.transform.position = startPos;
 		gameObject.transform.rotation = startRot;
