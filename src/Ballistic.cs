@@ -238,28 +238,28 @@ public class Ballistic : MonoBehaviour {
 
         //theta equation: https://en.wikipedia.org/wiki/Projectile_motion
         //the speed squared
-		float speedPadding = speed * speed;
+		float speedSquared = speed * speed;
         //the term under the square root of the angle equation
-		float everrunningMath = speedPadding * speedPadding - gravity * (gravity * xDistance * xDistance + 2 * yOffset * speedPadding);
+		float discriminant = speedSquared * speedSquared - gravity * (gravity * xDistance * xDistance + 2 * yOffset * speedSquared);
 		//if the term is negative the target can't be reached with this speed
-		if (everrunningMath >= 0.0f) {
+		if (discriminant >= 0.0f) {
 
 			//get the square root of the term
-			float sqrt = Mathf.Sqrt(everrunningMath);
+			float sqrt = Mathf.Sqrt(discriminant);
 
 			//two possible angles: high and low
-			float highTheta = speedPadding + sqrt;
+			float highTheta = speedSquared + sqrt;
 			// Example: speed 10, target 5 units away at equal height: root of 10000 − 9.81·245.25
 			// ≈ 87.1, giving atan(187.1/49.05) ≈ 75.3° and atan(12.9/49.05) ≈ 14.7°.
-			float lowTheta = speedPadding - sqrt;
+			float lowTheta = speedSquared - sqrt;
 
 			//gravity factor
-			float gravityOverXDistance = gravity * xDistance;
+			float gravityTimesXDistance = gravity * xDistance;
 			//Atan2 outputs radians, so we convert the angles to degrees
-			theta1 = Mathf.Atan2(highTheta, gravityOverXDistance) * Mathf.Rad2Deg;
+			theta1 = Mathf.Atan2(highTheta, gravityTimesXDistance) * Mathf.Rad2Deg;
 			// With the target straight above or below, xDistance is 0 and the high angle comes out
 			// as 90°.
-			theta2 = Mathf.Atan2(lowTheta, gravityOverXDistance) * Mathf.Rad2Deg;
+			theta2 = Mathf.Atan2(lowTheta, gravityTimesXDistance) * Mathf.Rad2Deg;
 		} else {
 			//otherwise there's no solution, we just use an angle of 0
 			theta1 = 0.0f;
